@@ -1,0 +1,36 @@
+using System;
+namespace KnownColorsPalette {
+    public class MathUtilities {
+        private static int[] powers = {
+			1,
+			10,
+			100,
+			1000,
+			10000,
+			100000,
+			1000000,
+			10000000,
+			100000000,
+			1000000000
+		};
+        /// <summary>
+        /// Example: 0.6667 at 3 places gives 666.7 + 0.5 = 667.2, truncated to 667, so 0.667.
+        /// </summary>
+        public static double round(double number, int decimal_places) {
+            if (decimal_places < 0 || decimal_places > 9) {
+                throw new ArgumentException("Precision out of range [0,9]", "decimal_places");
+            }
+            int i = MathUtilities.powers[decimal_places];
+            // The checked cast throws OverflowException when the scaled value exceeds the int
+            // range.
+            int num = checked((int)(number * (double)i + 0.5));
+            return (double)num / (double)i;
+        }
+        public static double rad2deg(double radians) {
+            return radians / 3.1415926535897931 * 180.0;
+        }
+        public static double deg2rad(double degrees) {
+            return degrees * 3.1415926535897931 / 180.0;
+        }
+    }
+}
