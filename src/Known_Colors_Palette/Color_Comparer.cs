@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using KnownColorsPalette;
 
 namespace Known_Colors_Palette {
   /// <summary>

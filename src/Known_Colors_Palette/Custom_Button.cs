@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
+using KnownColorsPalette;
 
 namespace Known_Colors_Palette {
   /// <summary>
