@@ -14,7 +14,7 @@ namespace KnownColorsPalette {
 			1000000000
 		};
         /// <summary>
-        /// Example: 0.6667 at 3 places gives 666.7 + 0.5 = 667.2, truncated to 667, so 0.667.
+        /// Example: 0.6667 at 3 places gives 666.7 + 0.5 = 667.2, rounded down to 667, so 0.667.
         /// </summary>
         public static double round(double number, int decimal_places) {
             if (decimal_places < 0 || decimal_places > 9) {
@@ -23,7 +23,7 @@ namespace KnownColorsPalette {
             int i = MathUtilities.powers[decimal_places];
             // The checked cast throws OverflowException when the scaled value exceeds the int
             // range.
-            int num = checked((int)(number * (double)i + 0.5));
+            int num = checked((int)Math.Floor(number * (double)i + 0.5));
             return (double)num / (double)i;
         }
         public static double rad2deg(double radians) {
