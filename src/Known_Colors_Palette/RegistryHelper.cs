@@ -46,7 +46,7 @@ namespace Known_Colors_Palette {
       // path has an extension.
       dot = temp.LastIndexOf('.');
       temp = temp.Remove(dot);
-      dot = temp.LastIndexOf("\\");
+      dot = temp.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
       application_name_key = temp.Remove(0, dot + 1);
 
       //build variable registry container
