@@ -14,6 +14,8 @@ namespace Known_Colors_Palette {
     private ToolStripMenuItem page_setup_ToolStripMenuItem;
     private ToolStripMenuItem print_preview_ToolStripMenuItem;
     private ToolStripMenuItem print_ToolStripMenuItem;
+    private ToolStripMenuItem properties_ToolStripMenuItem;
+    private ToolStripMenuItem refresh_ToolStripMenuItem;
     private ToolStripMenuItem save_as_ToolStripMenuItem;
     private ToolStripSeparator tool_strip_separator1;
     private ToolStripSeparator tool_strip_separator2;
@@ -34,6 +36,8 @@ namespace Known_Colors_Palette {
       page_setup_ToolStripMenuItem = new ToolStripMenuItem();
       print_ToolStripMenuItem = new ToolStripMenuItem();
       print_preview_ToolStripMenuItem = new ToolStripMenuItem();
+      properties_ToolStripMenuItem = new ToolStripMenuItem();
+      refresh_ToolStripMenuItem = new ToolStripMenuItem();
       tool_strip_separator2 = new ToolStripSeparator();
       exit_ToolStripMenuItem = new ToolStripMenuItem();
 
@@ -41,7 +45,8 @@ namespace Known_Colors_Palette {
 
       file_ToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] {
         save_as_ToolStripMenuItem, tool_strip_separator1, page_setup_ToolStripMenuItem, print_ToolStripMenuItem,
-        print_preview_ToolStripMenuItem, tool_strip_separator2, exit_ToolStripMenuItem
+        print_preview_ToolStripMenuItem, properties_ToolStripMenuItem, refresh_ToolStripMenuItem, tool_strip_separator2,
+        exit_ToolStripMenuItem
       });
 
       file_ToolStripMenuItem.Text = "&File";
@@ -62,6 +67,12 @@ namespace Known_Colors_Palette {
       print_preview_ToolStripMenuItem.Text = "Print Pre&view...";
       print_preview_ToolStripMenuItem.ShortcutKeys = ( (Keys) ( (Keys.Control | Keys.V) ) );
       print_preview_ToolStripMenuItem.Click += new EventHandler(print_preview_ToolStripMenuItem_Click);
+
+      properties_ToolStripMenuItem.Text = "P&roperties...";
+      properties_ToolStripMenuItem.Click += new EventHandler(properties_ToolStripMenuItem_Click);
+
+      refresh_ToolStripMenuItem.Text = "&Refresh";
+      refresh_ToolStripMenuItem.Click += new EventHandler(refresh_ToolStripMenuItem_Click);
 
       exit_ToolStripMenuItem.Text = "E&xit";
       exit_ToolStripMenuItem.ShortcutKeys = ( (Keys) ( (Keys.Control | Keys.X) ) );
