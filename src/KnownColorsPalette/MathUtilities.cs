@@ -23,8 +23,8 @@ namespace KnownColorsPalette {
             int i = MathUtilities.powers[decimal_places];
             // The checked cast throws OverflowException when the scaled value exceeds the int
             // range.
-            int num = checked((int)Math.Floor(number * (double)i + 0.5));
-            return (double)num / (double)i;
+            int num = checked((int)Math.Floor(number * i + 0.5));
+            return (double)num / i;
         }
         public static double rad2deg(double radians) {
             return radians / 3.1415926535897931 * 180.0;

@@ -53,19 +53,19 @@ namespace Known_Colors_Palette {
       save_as_ToolStripMenuItem.Text = "&Save As...";
       // Ctrl+V and Ctrl+X below are used as menu shortcuts, so they open print preview and exit
       // here instead of pasting or cutting.
-      save_as_ToolStripMenuItem.ShortcutKeys = ( (Keys) ( (Keys.Control | Keys.S) ) );
+      save_as_ToolStripMenuItem.ShortcutKeys = Keys.Control | Keys.S;
       save_as_ToolStripMenuItem.Click += new EventHandler(save_as_ToolStripMenuItem_Click);
 
       page_setup_ToolStripMenuItem.Text = "Page Set&up...";
-      page_setup_ToolStripMenuItem.ShortcutKeys = ( (Keys) ( (Keys.Control | Keys.U) ) );
+      page_setup_ToolStripMenuItem.ShortcutKeys = Keys.Control | Keys.U;
       page_setup_ToolStripMenuItem.Click += new EventHandler(page_setup_ToolStripMenuItem_Click);
 
       print_ToolStripMenuItem.Text = "&Print...";
-      print_ToolStripMenuItem.ShortcutKeys = ( (Keys) ( (Keys.Control | Keys.P) ) );
+      print_ToolStripMenuItem.ShortcutKeys = Keys.Control | Keys.P;
       print_ToolStripMenuItem.Click += new EventHandler(print_ToolStripMenuItem_Click);
 
       print_preview_ToolStripMenuItem.Text = "Print Pre&view...";
-      print_preview_ToolStripMenuItem.ShortcutKeys = ( (Keys) ( (Keys.Control | Keys.V) ) );
+      print_preview_ToolStripMenuItem.ShortcutKeys = Keys.Control | Keys.V;
       print_preview_ToolStripMenuItem.Click += new EventHandler(print_preview_ToolStripMenuItem_Click);
 
       properties_ToolStripMenuItem.Text = "P&roperties...";
@@ -75,7 +75,7 @@ namespace Known_Colors_Palette {
       refresh_ToolStripMenuItem.Click += new EventHandler(refresh_ToolStripMenuItem_Click);
 
       exit_ToolStripMenuItem.Text = "E&xit";
-      exit_ToolStripMenuItem.ShortcutKeys = ( (Keys) ( (Keys.Control | Keys.X) ) );
+      exit_ToolStripMenuItem.ShortcutKeys = Keys.Control | Keys.X;
       exit_ToolStripMenuItem.Click += new EventHandler(exit_ToolStripMenuItem_Click);
 
       web_browser.Dock = DockStyle.Fill;

@@ -37,7 +37,7 @@ namespace Known_Colors_Palette {
       base.OnPaint(e);
       // The width and height are reduced by one because a rectangle outline covers its right and
       // bottom edges too; a 20×10 button is drawn at 0,0 with size 19×9.
-      using (Pen pen = new Pen(FlatAppearance.BorderColor, (float) border_width)) {
+      using ( Pen pen = new Pen(FlatAppearance.BorderColor, border_width) ) {
         e.Graphics.DrawRectangle(pen, new Rectangle(0, 0, Size.Width - 1, Size.Height - 1));
       }
     }
