@@ -27,10 +27,10 @@ namespace KnownColorsPalette {
             return (double)num / i;
         }
         public static double rad2deg(double radians) {
-            return radians / 3.1415926535897931 * 180.0;
+            return radians / Math.PI * 180.0;
         }
         public static double deg2rad(double degrees) {
-            return degrees * 3.1415926535897931 / 180.0;
+            return degrees * Math.PI / 180.0;
         }
     }
 }
