@@ -50,8 +50,8 @@ namespace Known_Colors_Palette {
       application_name_key = temp.Remove(0, dot + 1);
 
       //build variable registry container
-      subkey = @"HKEY_CURRENT_USER\Software\ZalbeLia\" +
-                       application_name_key + @"\" + user_name_key + @"\Saved_Data";
+      subkey = current_user_root_key + @"\" + topmost_name_key + @"\" + company_name_key + @"\" +
+                       application_name_key + @"\" + user_name_key + @"\" + saved_data_key;
     }
 
     private bool get_registry_values(string subkey) {      
