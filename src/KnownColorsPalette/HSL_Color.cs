@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using KnownColorsPalette;
 
 namespace KnownColorsPalette {
     public class HSL_Color {
@@ -30,13 +29,9 @@ namespace KnownColorsPalette {
             double H = 0;
             double S = 0;
             double L;
-            
-            var varR = (r);
-            var varG = (g);
-            var varB = (b);
 
-            var varMin = Math.Min(Math.Min(varR, varG), varB);
-            var varMax = Math.Max(Math.Max(varR, varG), varB);
+            var varMin = Math.Min(Math.Min(r, g), b);
+            var varMax = Math.Max(Math.Max(r, g), b);
             var delMax = varMax - varMin;
 
             L = (varMax + varMin) / 2;
@@ -52,20 +47,20 @@ namespace KnownColorsPalette {
                 }
 
                 // When red and green tie for the maximum, the green formula is used.
-                if (varR == varMax) {
-                    if (varG == varMax) {
-                        H = 2 + (varB - varR) / delMax;
+                if (r == varMax) {
+                    if (g == varMax) {
+                        H = 2 + (b - r) / delMax;
                     }
                     else {
-                        H = (varG - varB) / delMax;
+                        H = (g - b) / delMax;
                     }
                 }
-                else if (varG == varMax) {
-                    H = 2 + (varB - varR) / delMax;
+                else if (g == varMax) {
+                    H = 2 + (b - r) / delMax;
                 }
-                else if (varB == varMax) {
+                else if (b == varMax) {
                     // Hue is in sixths of a turn, 0 to under 6, not degrees.
-                    H = 4 + (varR - varG) / delMax;
+                    H = 4 + (r - g) / delMax;
                 }
 
                 // Magenta (1,0,1) gives -1 here and wraps to 5.
