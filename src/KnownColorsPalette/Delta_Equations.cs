@@ -222,38 +222,37 @@ namespace KnownColorsPalette
         public static double DELTA_E_1994(CIELab_Color cielab_1, CIELab_Color cielab_2)
         {
             double C1, C2;
-            double T1, T2, T4;
-            double C1_2 = cielab_1.CIE_a * cielab_1.CIE_a;
-            double Y1_2 = cielab_1.CIE_b * cielab_1.CIE_b;
-            double C2_2 = cielab_2.CIE_a * cielab_2.CIE_a;
-            double Y2_2 = cielab_2.CIE_b * cielab_2.CIE_b;
-            double a, b, c, d, f, g, h, i;
+            double SC, dH, SH;
+            double a1_2 = cielab_1.CIE_a * cielab_1.CIE_a;
+            double b1_2 = cielab_1.CIE_b * cielab_1.CIE_b;
+            double a2_2 = cielab_2.CIE_a * cielab_2.CIE_a;
+            double b2_2 = cielab_2.CIE_b * cielab_2.CIE_b;
+            double dL, da, db, dC, dL_2, da_2, db_2, dC_2;
             double K1 = 0.045, K2 = 0.015;
-            a = cielab_1.CIE_L - cielab_2.CIE_L;
-            g = a * a;
-            b = cielab_1.CIE_a - cielab_2.CIE_a;
-            h = b * b;
-            c = cielab_1.CIE_b - cielab_2.CIE_b;
-            i = c * c;
-            C1 = Math.Sqrt(C1_2 + Y1_2);
-            C2 = Math.Sqrt(C2_2 + Y2_2);
+            dL = cielab_1.CIE_L - cielab_2.CIE_L;
+            dL_2 = dL * dL;
+            da = cielab_1.CIE_a - cielab_2.CIE_a;
+            da_2 = da * da;
+            db = cielab_1.CIE_b - cielab_2.CIE_b;
+            db_2 = db * db;
+            C1 = Math.Sqrt(a1_2 + b1_2);
+            C2 = Math.Sqrt(a2_2 + b2_2);
             // Chroma difference; hue difference is then derived as sqrt(da^2 + db^2 - dC^2).
-            d = C1 - C2;
-            f = d * d;
+            dC = C1 - C2;
+            dC_2 = dC * dC;
             // Rounding can make da^2 + db^2 slightly smaller than dC^2; clamping to 0 avoids
             // taking the square root of a negative.
-            if (h + i >= f)
-                T2 = Math.Sqrt(h + i - f);
+            if (da_2 + db_2 >= dC_2)
+                dH = Math.Sqrt(da_2 + db_2 - dC_2);
             else
-                T2 = 0;
+                dH = 0;
             // Weights use only the first color's chroma, so this measure is not symmetric:
             // swapping the arguments can change the result.
-            T1 = 1 + K1 * C1;
-            T4 = 1 + K2 * C1;
-            d /= T1;
-            T2 /= T4;
-            T1 = Math.Sqrt(g + d * d + T2 * T2);
-            return T1;
+            SC = 1 + K1 * C1;
+            SH = 1 + K2 * C1;
+            dC /= SC;
+            dH /= SH;
+            return Math.Sqrt(dL_2 + dC * dC + dH * dH);
         }
     }
 }
