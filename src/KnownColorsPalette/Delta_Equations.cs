@@ -38,7 +38,7 @@ namespace KnownColorsPalette
             double tempD;
             // 25^7, the constant in the chroma weighting G and the rotation term RC; precomputed
             // so both places use the same value.
-            const double twentyFiveePow7 = 6103515625;
+            const double twentyFivePow7 = 6103515625;
             #endregion
             #region calculate delta_E_2000
 
@@ -58,7 +58,7 @@ namespace KnownColorsPalette
             CPow2 = tempD * tempD;
             CPow7 = CPow2 * CPow2;
             tempD = CPow7 * CPow2 * tempD;
-            CPow7 = tempD + twentyFiveePow7;
+            CPow7 = tempD + twentyFivePow7;
 
             // G approaches 0 for highly chromatic pairs and 0.5 for neutral ones, so a' is
             // stretched by up to 1.5 times near grey.
@@ -134,7 +134,7 @@ namespace KnownColorsPalette
             tempD = (hPrime - 275) / 25;
             R = 30.0 * Math.Exp(-(tempD * tempD));
             tempD = Math.Pow(CPrime, 7.0);
-            RC = 2.0 * Math.Sqrt(tempD / (tempD + twentyFiveePow7));
+            RC = 2.0 * Math.Sqrt(tempD / (tempD + twentyFivePow7));
             tempD = (LPrime - 50.0);
 
             SL = 1.0 + 0.015 * (tempD * tempD) /
