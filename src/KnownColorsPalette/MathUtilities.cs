@@ -20,11 +20,11 @@ namespace KnownColorsPalette {
             if (decimal_places < 0 || decimal_places > 9) {
                 throw new ArgumentException("Precision out of range [0,9]", "decimal_places");
             }
-            int i = MathUtilities.powers[decimal_places];
+            int power = powers[decimal_places];
             // The checked cast throws OverflowException when the scaled value exceeds the int
             // range.
-            int num = checked((int)Math.Floor(number * i + 0.5));
-            return (double)num / i;
+            int num = checked((int)Math.Floor(number * power + 0.5));
+            return (double)num / power;
         }
         public static double rad2deg(double radians) {
             return radians / Math.PI * 180.0;
